@@ -1,0 +1,140 @@
+using System.Collections.Generic;
+using TMPro;
+using UnityEngine;
+
+public class EnigmaController : MonoBehaviour
+{
+    [SerializeField]
+    private TextMeshProUGUI Wynik;
+
+    [SerializeField]
+    private TextMeshProUGUI ZapisanyTekst;
+
+    [SerializeField] private List<Button> keys;
+
+    private Dictionary<int, Button> buttonsDictionary;
+    
+    public Vector2Int[] plugData;
+
+    public int iloscParWtyczek;
+
+    public List<RotorScript> ListaRotorów;
+    public RotorScript BebenUKW;
+
+    public string szyfr;
+
+    public void automaticallyMoveRotorPosition()
+    {
+       int RotorValue = ListaRotorów[0].RotorPostion;
+       ListaRotorów[0].RotorUIReference.HigherNumber();
+       
+       if (RotorValue == 5)
+       {
+           int RotorValue2 = ListaRotorów[1].RotorPostion;
+           ListaRotorów[1].RotorUIReference.HigherNumber();
+           if (RotorValue2 == 11)
+           {
+               ListaRotorów[2].RotorUIReference.HigherNumber();
+           }
+       }
+        
+    }
+
+    public void Awake()
+    {
+        plugData = new Vector2Int[iloscParWtyczek];
+        
+        buttonsDictionary = new();
+        
+        foreach (Button button in keys)
+        {
+            buttonsDictionary[button.indexOfLetter] = button;
+        }
+       
+    }
+
+    public Button GetButtonByIndex(int argument)
+    {
+        if (buttonsDictionary.ContainsKey(argument))
+        {
+            return buttonsDictionary[argument];
+        }
+
+        return null;
+    }
+
+    public void updatePlug(int plugIndex,WtyczkaKontroler.wtyczkaSide stronaWtyczki, int buttonIndex)
+    {
+        Debug.Log(plugIndex+ " " + stronaWtyczki + " " + buttonIndex);
+        
+        var plugData1 = plugData[plugIndex];
+        if (stronaWtyczki == WtyczkaKontroler.wtyczkaSide.first)
+        {
+            plugData1.x = buttonIndex;
+        } 
+        else if(stronaWtyczki == WtyczkaKontroler.wtyczkaSide.second)
+        {
+            plugData1.y = buttonIndex;
+        }
+
+        plugData[plugIndex] = plugData1;
+    }
+    
+    public void pressedLetter(int letter)
+    {
+        int oppositeValue = getOpositeIndex(letter);
+        IndexyIWartosci indexyIWartosci = new(oppositeValue,oppositeValue);
+        
+        for (var index = 0; index < ListaRotorów.Count; index++)
+        {
+            var rotor = ListaRotorów[index];
+            indexyIWartosci = rotor.zmielLiczbeWRotorze(indexyIWartosci, true);
+        }
+        indexyIWartosci = BebenUKW.zmielLiczbeWBebnie(indexyIWartosci);
+
+        for (int index = ListaRotorów.Count - 1; index >= 0; index--)
+        {
+            var rotor = ListaRotorów[index];
+            indexyIWartosci = rotor.zmielLiczbeWRotorze(indexyIWartosci, false);
+        }
+        
+        oppositeValue = getOpositeIndex(indexyIWartosci.index);
+        
+        Button button= GetButtonByIndex(oppositeValue);
+        button.TurnOnLightReference.light();
+        szyfr += button.letter;
+
+        Wynik.text = szyfr;
+        
+        automaticallyMoveRotorPosition();
+    }
+
+    private int getOpositeIndex(int value)
+    {
+        foreach (Vector2Int plug in plugData)
+        {
+            if (plug.x == value)
+            {
+                return plug.y;
+            }
+            
+            if (plug.y == value)
+            {
+                return plug.x;
+            }
+        }
+
+        return value;
+    }
+
+    public void saveCryptedMessage()
+    {
+        ZapisanyTekst.text = Wynik.text;
+    }
+    
+    public void clearCryptedMessage()
+    { 
+        Wynik.text = "";
+        szyfr = "";
+    }
+}
