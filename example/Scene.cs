@@ -10,7 +10,8 @@ using UnityEngine;
 
 public class Scene
 {
-    public const float FrameTime = 0.1f;
+    private const float FrameTime = 0.1f;
+    private const int CablePairs = 10;
     public readonly EnigmaController enigma;
     public readonly List<Button> keys = new();
     public readonly List<RotorScript> rotors = new();
@@ -21,13 +22,13 @@ public class Scene
     private readonly List<GameObject> objects = new();
     private readonly WtyczkaEnabler enabler;
 
-    public Scene(int cablePairs = 10)
+    public Scene()
     {
         enigma = Add<EnigmaController>();
         Set(enigma, "Wynik", wynik);
         Set(enigma, "ZapisanyTekst", zapisanyTekst);
         Set(enigma, "keys", keys);
-        enigma.iloscParWtyczek = cablePairs;
+        enigma.iloscParWtyczek = CablePairs;
         for (int i = 0; i < 26; i++)
         {
             var key = Add<Button>();
@@ -53,7 +54,7 @@ public class Scene
         }
         enigma.ListaRotorów = rotors;
         enigma.BebenUKW = Rotor("UKW-B.txt");
-        for (int p = 0; p < 2 * cablePairs; p++)
+        for (int p = 0; p < 2 * CablePairs; p++)
         {
             var plug = Add<WtyczkaKontroler>();
             plug.indexWtyczki = p / 2;
