@@ -59,6 +59,7 @@ public class EnigmaTests
     public void CableSwapsItsTwoLetters()
     {
         Assert.Equal("EBJLC", Play("plugs on", "plug 0 A", "plug 1 B", "AAAAA").wynik.text);
+        Assert.Equal("UBDZG", Play("plugs on", "plug 0 A", "plug 2 B", "AAAAA").wynik.text);
     }
 
     [Fact]

@@ -113,12 +113,12 @@ public class EnigmaController : MonoBehaviour
     {
         foreach (Vector2Int plug in plugData)
         {
-            if (plug.x == value)
+            if (plug.x == value && plug.y != -1)
             {
                 return plug.y;
             }
             
-            if (plug.y == value)
+            if (plug.y == value && plug.x != -1)
             {
                 return plug.x;
             }
