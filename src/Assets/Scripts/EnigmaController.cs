@@ -82,7 +82,7 @@ public class EnigmaController : MonoBehaviour
     
     public void pressedLetter(int letter)
     {
-        int oppositeValue = getOpositeIndex(letter);
+        int oppositeValue = getOppositeIndex(letter);
         IndexyIWartosci indexyIWartosci = new(oppositeValue,oppositeValue);
         
         for (var index = 0; index < ListaRotorów.Count; index++)
@@ -98,7 +98,7 @@ public class EnigmaController : MonoBehaviour
             indexyIWartosci = rotor.zmielLiczbeWRotorze(indexyIWartosci, false);
         }
         
-        oppositeValue = getOpositeIndex(indexyIWartosci.index);
+        oppositeValue = getOppositeIndex(indexyIWartosci.index);
         
         Button button= GetButtonByIndex(oppositeValue);
         button.TurnOnLightReference.light();
@@ -109,7 +109,7 @@ public class EnigmaController : MonoBehaviour
         automaticallyMoveRotorPosition();
     }
 
-    private int getOpositeIndex(int value)
+    private int getOppositeIndex(int value)
     {
         foreach (Vector2Int plug in plugData)
         {

@@ -55,9 +55,9 @@ public class RotorScript : MonoBehaviour
     
     public void RotorPositionUP()
     {
-        Vector2Int frstPlug = PrzepieciaRotora.First();
+        Vector2Int firstPlug = PrzepieciaRotora.First();
         PrzepieciaRotora.RemoveAt(0);
-        PrzepieciaRotora.Insert(PrzepieciaRotora.Count, frstPlug);
+        PrzepieciaRotora.Insert(PrzepieciaRotora.Count, firstPlug);
     }
 
     public IndexyIWartosci zmielLiczbeWRotorze(IndexyIWartosci value, bool czyDoPrzodu)
@@ -86,7 +86,7 @@ public class RotorScript : MonoBehaviour
         return new IndexyIWartosci(index, pozycja);
     }
 
-    public int SetRotorPosttion(int position)
+    public int SetRotorPosition(int position)
     {
         var value = position;
 

@@ -50,7 +50,7 @@ public class RotorUI : MonoBehaviour
 
         int newPosition = RotorScriptReference.GetRotorPosition() -1 ;
         
-        int positionUI = RotorScriptReference.SetRotorPosttion(newPosition); 
+        int positionUI = RotorScriptReference.SetRotorPosition(newPosition); 
         
         Vector3 newRotorAngle = RotorModel.transform.localEulerAngles;
         newRotorAngle.y = positionUI * RotateValue;
@@ -80,7 +80,7 @@ public class RotorUI : MonoBehaviour
 
         int newPosition = RotorScriptReference.GetRotorPosition() + 1;
         
-        int positionUI = RotorScriptReference.SetRotorPosttion(newPosition);
+        int positionUI = RotorScriptReference.SetRotorPosition(newPosition);
         
         
         Vector3 newRotorAngle = RotorModel.transform.localEulerAngles;
