@@ -25,14 +25,14 @@ public class EnigmaController : MonoBehaviour
 
     public void automaticallyMoveRotorPosition()
     {
-       int RotorValue = ListaRotorów[0].RotorPostion;
+       int firstRotorPosition = ListaRotorów[0].RotorPostion;
        ListaRotorów[0].RotorUIReference.HigherNumber();
        
-       if (RotorValue == 5)
+       if (firstRotorPosition == 5)
        {
-           int RotorValue2 = ListaRotorów[1].RotorPostion;
+           int secondRotorPosition = ListaRotorów[1].RotorPostion;
            ListaRotorów[1].RotorUIReference.HigherNumber();
-           if (RotorValue2 == 11)
+           if (secondRotorPosition == 11)
            {
                ListaRotorów[2].RotorUIReference.HigherNumber();
            }
@@ -53,11 +53,11 @@ public class EnigmaController : MonoBehaviour
        
     }
 
-    public Button GetButtonByIndex(int argument)
+    public Button GetButtonByIndex(int index)
     {
-        if (buttonsDictionary.ContainsKey(argument))
+        if (buttonsDictionary.ContainsKey(index))
         {
-            return buttonsDictionary[argument];
+            return buttonsDictionary[index];
         }
 
         return null;
