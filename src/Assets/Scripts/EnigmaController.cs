@@ -67,17 +67,14 @@ public class EnigmaController : MonoBehaviour
     {
         Debug.Log(plugIndex+ " " + stronaWtyczki + " " + buttonIndex);
         
-        var plugData1 = plugData[plugIndex];
         if (stronaWtyczki == WtyczkaKontroler.wtyczkaSide.first)
         {
-            plugData1.x = buttonIndex;
+            plugData[plugIndex].x = buttonIndex;
         } 
         else if(stronaWtyczki == WtyczkaKontroler.wtyczkaSide.second)
         {
-            plugData1.y = buttonIndex;
+            plugData[plugIndex].y = buttonIndex;
         }
-
-        plugData[plugIndex] = plugData1;
     }
     
     public void pressedLetter(int letter)

@@ -88,20 +88,18 @@ public class RotorScript : MonoBehaviour
 
     public int SetRotorPosition(int position)
     {
-        var value = position;
-
-        if (value > RotorPositionLimits.y)
+        if (position > RotorPositionLimits.y)
         {
-            value = RotorPositionLimits.x;
+            position = RotorPositionLimits.x;
         }
-        else if (value < RotorPositionLimits.x)
+        else if (position < RotorPositionLimits.x)
         {
-            value = RotorPositionLimits.y;
+            position = RotorPositionLimits.y;
         }
 
-        RotorPostion = value;
+        RotorPostion = position;
 
-        return value;
+        return position;
     }
     
      public int GetRotorPosition()
